@@ -1,0 +1,7 @@
+// Platzhalter für die Unity-Engine: Text.
+namespace UnityEngine.UI;
+
+public class Text : Component
+{
+    public string text = "";
+}

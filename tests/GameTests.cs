@@ -138,10 +138,11 @@ public class GameTests
         Play();
         var transform = game.things.Find(thing => thing.tag == tag).transform;
         var start = transform.position.x;
+        Time.deltaTime = 0.04f;
         game.Frames(1);
-        Assert.InRange(transform.position.x - start, 0.02f * factor, 0.04f * factor);
+        Assert.InRange(transform.position.x - start, 0.04f * factor, 0.08f * factor);
         // ohne Wenden wäre es weit über 2 entfernt
         game.Frames(8000);
-        Assert.InRange(transform.position.x - start, -2f - 0.04f * factor, 2f + 0.04f * factor);
+        Assert.InRange(transform.position.x - start, -2f - 0.08f * factor, 2f + 0.08f * factor);
     }
 }

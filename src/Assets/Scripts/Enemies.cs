@@ -7,12 +7,12 @@ public class Enemies : MonoBehaviour
     private void Start()
     {
         xStart = transform.position.x;
-        xChange = Random.Range(1f, 2f) * Time.deltaTime * 0.2f;
+        xChange = Random.Range(1f, 2f) * 0.2f;
     }
 
     private void Update()
     {
-        float x = transform.position.x + xChange;
+        float x = transform.position.x + xChange * Time.deltaTime;
         transform.position = new Vector3(x, transform.position.y, 0);
         if (x > xStart + 2f || x < xStart - 2f)
         {

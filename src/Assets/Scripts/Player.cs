@@ -3,24 +3,24 @@ using UnityEngine.UI;
 
 public class Player : MonoBehaviour
 {
-    // Start­zeit des Spiels
+    // Startzeit des Spiels
     private float gameStart = 0;
 
     // beste Zeit
     private float bestTime = 0;
 
-    // Ge­sam­mel­te Punkt­zahl
+    // Gesammelte Punktzahl
     private int amountOfPoints = 0;
     // Leben
     private int amountOfLives = 3;
 
     // Spiel hat gestartet
     private bool gameStarted = false;
-    // Faktor für Rich­tungs­be­fehls­emp­fang
+    // Faktor für Richtungsbefehlsempfang
     private float inputFactor = 10.0f;
-    // Punkte­an­zeige
+    // Punkteanzeige
     public Text pointAmountDisplay;
-    // Leben­san­zeige
+    // Lebensanzeige
     public Text lifeAmountDisplay;
     // Anzeige verloren
     public Text lostDisplay;
@@ -34,7 +34,7 @@ public class Player : MonoBehaviour
     public Text manual;
     // Ton für das Aufprallen des Spielers auf eine Plattform
     public AudioSource dull;
-    // Ton für das Ein­sam­meln eines Punk­tes
+    // Ton für das Einsammeln eines Punktes
     public AudioSource collect;
     // Ton für Schaden durch eine Gefahr
     public AudioSource damage;
@@ -42,7 +42,7 @@ public class Player : MonoBehaviour
     public AudioSource gameOver;
     // Ton für das Gewinnen des Spiels
     public AudioSource won;
-    // Punkt­ge­gen­stand
+    // Punktgegenstand
     public GameObject win;
 
     private void Start()
@@ -56,7 +56,7 @@ public class Player : MonoBehaviour
 
     private void Update()
     {
-        // Richtungs­be­fehl abfragen
+        // Richtungsbefehl abfragen
         var horz = Input.GetAxis("Horizontal");
         var vert = Input.GetAxis("Vertical");
 
@@ -64,17 +64,17 @@ public class Player : MonoBehaviour
         if (vert < 0) return;
 
         // Neue Position
-        // Spieler bewegen (Position in x­-Rich­tung ändert sich)
+        // Spieler bewegen (Position in x-Richtung ändert sich)
         float x = transform.position.x + horz * inputFactor * Time.deltaTime;
-        // x­-Position höher als 8,8 nicht möglich
+        // x-Position höher als 8,8 nicht möglich
         if (x > 8.8f)
             x = 8.8f;
-        // x­-Position kleiner als ­8,8 nicht möglich
+        // x-Position kleiner als -8,8 nicht möglich
         if (x < -8.8f)
             x = -8.8f;
-        // in y­-Rich­tung ändert sich die Position
+        // in y-Richtung ändert sich die Position
         var y = transform.position.y + vert * inputFactor * Time.deltaTime;
-        // y­-Position höher als 4,4 nicht möglich
+        // y-Position höher als 4,4 nicht möglich
         if (y > 4.4f)
             y = 4.4f;
         // Position aktualisieren
@@ -149,7 +149,7 @@ public class Player : MonoBehaviour
             // Spieler verliert
             else
             {
-                // das Punkt­objekt verschwindet
+                // das Punktobjekt verschwindet
                 gameOver.Play();
                 win.SetActive(false);
                 // der Text Verloren wird angezeigt
